@@ -16,8 +16,7 @@ public class detection3 : MonoBehaviour {
     Camera cam;
 	// Use this for initialization
 	void Start () {
-		// This reads the "level" key, not the "LevelNo" key that TimeController uses.
-		level = PlayerPrefs.GetInt ("level");
+		level = PlayerPrefs.GetInt ("LevelNo");
         cam = GameObject.FindWithTag("MainCamera").GetComponent<Camera>();
     }
 	
