@@ -46,8 +46,8 @@ namespace UnityEngine
 
     public class GameObject : Object
     {
-        internal static readonly List<GameObject> all = new List<GameObject>();
-        internal readonly List<Component> components = new List<Component>();
+        internal static readonly List<GameObject> all = new();
+        internal readonly List<Component> components = new();
         public string tag = "Untagged";
         public bool activeSelf { get; private set; } = true;
         public Transform transform { get; }
@@ -84,7 +84,7 @@ namespace UnityEngine
     public class Transform : Component
     {
         Transform parentTransform;
-        readonly List<Transform> children = new List<Transform>();
+        readonly List<Transform> children = new();
         public Vector3 localPosition;
         public Vector3 localScale = new Vector3(1, 1, 1);
         public Quaternion rotation;
@@ -143,23 +143,19 @@ namespace UnityEngine
         /// <summary>How far along the ray the box is; infinity for a miss or a ray that starts inside.</summary>
         internal float Distance(Vector3 origin, Vector3 direction)
         {
-            Vector3 p = transform.position, s = transform.localScale;
-            float[] o = { origin.x, origin.y, origin.z }, d = { direction.x, direction.y, direction.z };
-            float[] low = { p.x - s.x / 2, p.y - s.y / 2, p.z - s.z / 2 }, high = { p.x + s.x / 2, p.y + s.y / 2, p.z + s.z / 2 };
+            Vector3 c = transform.position, h = transform.localScale * 0.5f;
             float near = 0, far = float.PositiveInfinity;
             bool inside = true;
-            for (int i = 0; i < 3; i++)
+            void Slab(float o, float d, float center, float half)
             {
-                inside &= low[i] <= o[i] && o[i] <= high[i];
-                if (d[i] == 0)
-                {
-                    if (o[i] < low[i] || o[i] > high[i]) return float.PositiveInfinity;
-                    continue;
-                }
-                float t1 = (low[i] - o[i]) / d[i], t2 = (high[i] - o[i]) / d[i];
+                inside &= Math.Abs(o - center) <= half;
+                float t1 = (center - half - o) / d, t2 = (center + half - o) / d;
                 near = Math.Max(near, Math.Min(t1, t2));
                 far = Math.Min(far, Math.Max(t1, t2));
             }
+            Slab(origin.x, direction.x, c.x, h.x);
+            Slab(origin.y, direction.y, c.y, h.y);
+            Slab(origin.z, direction.z, c.z, h.z);
             return inside || near > far ? float.PositiveInfinity : near;
         }
     }
@@ -196,7 +192,7 @@ namespace UnityEngine
     /// <summary>Holds the clips' lengths; nothing is drawn, so playing only tells whether the clip is there.</summary>
     public class Animation : Behaviour
     {
-        readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+        readonly Dictionary<string, AnimationState> states = new();
         public AnimationState this[string name] => states.TryGetValue(name, out var state) ? state : states[name] = new AnimationState();
         public bool Play(string animation) => states.ContainsKey(animation);
     }
@@ -209,7 +205,7 @@ namespace UnityEngine
 
     public static class PlayerPrefs
     {
-        internal static readonly Dictionary<string, int> ints = new Dictionary<string, int>();
+        internal static readonly Dictionary<string, int> ints = new();
         public static int GetInt(string key) => ints.TryGetValue(key, out var value) ? value : 0;
         public static void SetInt(string key, int value) => ints[key] = value;
     }
@@ -222,7 +218,7 @@ namespace UnityEngine
     public static class Host
     {
         internal record Pending(MonoBehaviour owner, double due, IEnumerator routine, string method);
-        internal static readonly List<Pending> pending = new List<Pending>();
+        internal static readonly List<Pending> pending = new();
 
         public static void Reset()
         {
