@@ -21,7 +21,7 @@ public static class Scene
         return objects[name] = o;
     }
 
-    static GameObject[] Hidden(params string[] names) => names.Select(n => Make(n, active: false)).ToArray();
+    static GameObject[] Hidden(string parent, params string[] names) => names.Select(n => Make(n, parent, active: false)).ToArray();
 
     public static void Build(int level)
     {
@@ -42,7 +42,7 @@ public static class Scene
         var controls = Make("Controls");
         Make("DriveButtons", "Controls", active: false);
         var dialogs = camera.AddComponent<GameDialogs>();
-        var found = Hidden("PauseDialog", "TimesUpDialog", "SuccessDialog");
+        var found = Hidden(null, "PauseDialog", "TimesUpDialog", "SuccessDialog");
         (dialogs.pausedDialog, dialogs.timesUpDialog, dialogs.successDialog) = (found[0], found[1], found[2]);
 
         var time = camera.AddComponent<TimeController>();
@@ -68,7 +68,7 @@ public static class Scene
         crane.AddComponent<CarController>().enabled = false;
         crane.GetComponent<CarController>().uiController = ui;
         crane.AddComponent<Rotation>().uiController = ui;
-        crane.AddComponent<CraneButton>().WallShow = Hidden("Wall1", "Wall2", "Wall3", "Wall4");
+        crane.AddComponent<CraneButton>().WallShow = Hidden(null, "Wall1", "Wall2", "Wall3", "Wall4");
         crane.AddComponent<Animation>()["Take 001"].length = 3;
         var loader = crane.AddComponent<excavatormovement>();
         (loader.hcamera, loader.joystick, loader.joyForward, loader.joyReverse) = (cam, joystick, new Sprite(), new Sprite());
@@ -78,9 +78,9 @@ public static class Scene
 
         var layout = Make("GameManager").AddComponent<gamePlayManager>();
         (layout.truck, layout.crain, layout.parkings) = (trolley, crane, Make("Parkings", tag: "parkings"));
-        Hidden("Parking1", "Parking2", "Parking3").ToList().ForEach(p => p.transform.parent = layout.parkings.transform);
+        Hidden("Parkings", "Parking1", "Parking2", "Parking3");
         Make("SteelBars", tag: "steelbar");
-        Hidden("Bar1", "Bar2", "Bar3", "Bar4").ToList().ForEach(b => b.transform.parent = objects["SteelBars"].transform);
+        Hidden("SteelBars", "Bar1", "Bar2", "Bar3", "Bar4");
         (layout.bear, layout.zebra) = (Make("Bear", x: -5), Make("Zebra", x: -7));
         (layout.bear_loc, layout.zebra_loc) = (Make("BearSpot", x: 20, z: 40).transform, Make("ZebraSpot", x: 22, z: 40).transform);
         Make("TargetCrane", x: 30, z: 30, tag: "target").AddComponent<TargetpodCrane>().mainSpot = Make("TargetMain", x: 15, z: 45).transform;
