@@ -1,5 +1,5 @@
-// Does Unity's part: builds a level's scene in code and loads it with a first frame, with every object, tag and field that the
-// scripts read, and plays it a frame at a time, passing clicks and button presses on.
+// Does Unity's part: builds a level's scene in code, with every object, tag and field that the
+// scripts read, loads it with a first frame and plays it on, passing clicks and button presses on.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -22,6 +22,16 @@ public static class Scene
     }
 
     static GameObject[] Hidden(string parent, params string[] names) => names.Select(n => Make(n, parent, active: false)).ToArray();
+
+    /// <summary>A frozen vehicle that the on-screen buttons drive and turn.</summary>
+    static GameObject Vehicle(string name, float x, string tag, UIController ui)
+    {
+        var vehicle = Make(name, x: x, y: 1, tag: tag);
+        vehicle.AddComponent<Rigidbody>().isKinematic = true;
+        vehicle.AddComponent<CarController>().uiController = ui;
+        vehicle.AddComponent<Rotation>().uiController = ui;
+        return vehicle;
+    }
 
     public static void Build(int level)
     {
@@ -51,10 +61,7 @@ public static class Scene
         time.missionText = Make("MissionText", "MissionStatement").AddComponent<Text>();
         (time.buttonPaused, time.Controls, time.cam) = (pauseButton, controls, cam);
 
-        var trolley = Make("Trolley", y: 1, tag: "excavator2");
-        trolley.AddComponent<Rigidbody>().isKinematic = true;
-        trolley.AddComponent<CarController>().uiController = ui;
-        trolley.AddComponent<Rotation>().uiController = ui;
+        var trolley = Vehicle("Trolley", 0, "excavator2", ui);
         var arrows = trolley.AddComponent<Detection2>();
         (arrows.Arrow, arrows.final_arrow) = (Make("Arrow"), Make("FinalArrow"));
         var parking = trolley.AddComponent<detection3>();
@@ -63,11 +70,8 @@ public static class Scene
         Make("final_parking", z: 50).AddComponent<Collider>();
         objects["final_parking"].transform.localScale = new Vector3(6, 1, 6);
 
-        var crane = Make("Crane", x: 10, y: 1, tag: "crane");
-        crane.AddComponent<Rigidbody>().isKinematic = true;
-        crane.AddComponent<CarController>().enabled = false;
-        crane.GetComponent<CarController>().uiController = ui;
-        crane.AddComponent<Rotation>().uiController = ui;
+        var crane = Vehicle("Crane", 10, "crane", ui);
+        crane.GetComponent<CarController>().enabled = false;
         crane.AddComponent<CraneButton>().WallShow = Hidden(null, "Wall1", "Wall2", "Wall3", "Wall4");
         crane.AddComponent<Animation>()["Take 001"].length = 3;
         var loader = crane.AddComponent<excavatormovement>();
