@@ -61,8 +61,8 @@ public class excavatormovement : MonoBehaviour {
 			excavatorbody.transform.Rotate (0, -yamount, 0);
 			if (yamount >= 0.3) {
                 sandpar.SetActive(true);
-			} 
-            sandpar.SetActive(false); ;
+			} else {
+            sandpar.SetActive(false); }
 		}
 		ray = hcamera.ScreenPointToRay (Input.mousePosition);
 		if (Physics.Raycast (ray,out hit)) {

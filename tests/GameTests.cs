@@ -169,6 +169,7 @@ public class GameTests
         Scene.Run(1);
         Scene.Click("Joystick");
         Scene.Run(2.5f);
+        Assert.True(O("SandParticles").activeSelf);
         Assert.True(O("FillAgain").activeSelf);
         Assert.False(O("DumperArrow").activeSelf);
         Scene.Click("Joystick");
@@ -176,6 +177,7 @@ public class GameTests
         Assert.True(O("DumperArrow").activeSelf);
         Assert.False(O("Joystick").activeSelf);
         Assert.True(O("SandInDumper").activeSelf);
+        Assert.False(O("SandParticles").activeSelf);
         Assert.Equal(1.5f, O("SandInDumper").transform.localScale.y);
         Assert.Equal(cameraOffset, O("MainCamera").transform.position - O("Trolley").transform.position);
         Assert.True(O("Trolley").GetComponent<Rotation>().enabled);
