@@ -62,7 +62,8 @@ public class excavatormovement : MonoBehaviour {
 			if (yamount >= 0.3) {
                 sandpar.SetActive(true);
 			} else {
-            sandpar.SetActive(false); }
+                sandpar.SetActive(false);
+			}
 		}
 		ray = hcamera.ScreenPointToRay (Input.mousePosition);
 		if (Physics.Raycast (ray,out hit)) {
