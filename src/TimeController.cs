@@ -23,7 +23,7 @@ public Text missionText;
 public GameObject misssion_Statement;
 private string mission2 = "Criminal is Breaking Out his Gang Members";
 private string mission1 = string.Empty;
-private int l;
+private int typedCount;
 private bool checkIt;
 public bool isMissionTyping;
 
@@ -139,11 +139,11 @@ public bool isMissionTyping;
         missionText.text = string.Empty;
         GameObject.FindGameObjectWithTag("excavator2").GetComponent<Rotation>().enabled = true;
         // Crane rotation is enabled on every Play call for level 6, but only on the first call for
-        // level 3 (check5).
-        if ((levelSelected == 3&& !check5)||levelSelected==6)
+        // level 3 (craneRotationEnabledByPlay).
+        if ((levelSelected == 3&& !craneRotationEnabledByPlay)||levelSelected==6)
         {
             GameObject.FindGameObjectWithTag("crane").GetComponent<Rotation>().enabled = true;
-            check5 = true;
+            craneRotationEnabledByPlay = true;
         }
         // Releasing kinematic hands the excavator back to physics.
         GameObject.FindGameObjectWithTag("excavator2").GetComponent<Rigidbody>().isKinematic= false;
@@ -197,11 +197,11 @@ public bool isMissionTyping;
     public void missionOne(string st)
     {
        
-        // l counts typed characters and is shared by missionOne and missionTwo.
-        if (l < st.Length)
+        // typedCount counts typed characters and is shared by missionOne and missionTwo.
+        if (typedCount < st.Length)
         {
-            missionText.text += mission1[l];
-            l++;
+            missionText.text += mission1[typedCount];
+            typedCount++;
         }
         else
         {
@@ -214,10 +214,10 @@ public bool isMissionTyping;
     public void missionTwo(string st)
     {
 
-        if (l < st.Length)
+        if (typedCount < st.Length)
         {
-            missionText.text += mission2[l];
-            l++;
+            missionText.text += mission2[typedCount];
+            typedCount++;
         }
         else
         {
@@ -226,16 +226,16 @@ public bool isMissionTyping;
 
         }
     }
-    private bool check4;
-    bool check5 = false;
+    private bool handedOver;
+    bool craneRotationEnabledByPlay = false;
     /// <summary>
-    /// check4 limits the hand-over to once for the life of this component.
+    /// handedOver limits the hand-over to once for the life of this component.
     /// </summary>
     void DeActiveUIlable()
     {
-        Debug.Log(check4);
-        if (!check4){
-            check4 = true;
+        Debug.Log(handedOver);
+        if (!handedOver){
+            handedOver = true;
             isMissionTyping = false;
             misssion_Statement.SetActive(false);
             Controls.SetActive(true);
