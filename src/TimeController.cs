@@ -157,30 +157,30 @@ public bool isMissionTyping;
         StopAllCoroutines();
         missionText.gameObject.SetActive(true);
         isMissionTyping = false;
-        StartCoroutine(MissionCorutine(showtime, str));
+        StartCoroutine(MissionCoroutine(showtime, str));
     }
     public void StartMissionMessage()
     {
         missionText.gameObject.SetActive(true);
         isMissionTyping = false;
-        StartCoroutine(MissionCorutine2(mission2));
+        StartCoroutine(MissionCoroutine2(mission2));
     }
     /// <summary>
     /// Each pass waits t, adds one character and restarts itself until isMissionTyping is set. At
     /// 0.1 s per character, a 150-character text takes about 15 s.
     /// </summary>
-    IEnumerator MissionCorutine(float t,string str)
+    IEnumerator MissionCoroutine(float t,string str)
     {
         
         if (!isMissionTyping) {
             yield return new WaitForSeconds(t);
             missionOne(str);
            
-            StartCoroutine(MissionCorutine(t, str));
+            StartCoroutine(MissionCoroutine(t, str));
         
         }
     }
-    IEnumerator MissionCorutine2(string str)
+    IEnumerator MissionCoroutine2(string str)
     {
        
         if (!isMissionTyping)
@@ -189,7 +189,7 @@ public bool isMissionTyping;
             yield return new WaitForSeconds(0.1f);
             missionTwo(str);
 
-            StartCoroutine(MissionCorutine2(str));
+            StartCoroutine(MissionCoroutine2(str));
 
         }
     }
@@ -207,7 +207,7 @@ public bool isMissionTyping;
         {
             // Once the text is complete, control is handed over 2 seconds later.
             isMissionTyping = true;
-           Invoke("DeActiveUIlable", 2f);
+           Invoke("DeactivateUILabel", 2f);
 
         } 
     }
@@ -222,7 +222,7 @@ public bool isMissionTyping;
         else
         {
             isMissionTyping = true;
-            Invoke("DeActiveUIlable", 5f);
+            Invoke("DeactivateUILabel", 5f);
 
         }
     }
@@ -231,7 +231,7 @@ public bool isMissionTyping;
     /// <summary>
     /// handedOver limits the hand-over to once for the life of this component.
     /// </summary>
-    void DeActiveUIlable()
+    void DeactivateUILabel()
     {
         Debug.Log(handedOver);
         if (!handedOver){
