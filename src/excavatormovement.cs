@@ -18,8 +18,8 @@ public class excavatormovement : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         // The scene index selects the scoop count, so it must stay within the 12 entries of
-        // pictimeCal.
-        howManyTimesPick = pictimeCal[Application.loadedLevel];
+        // pickTimesPerLevel.
+        howManyTimesPick = pickTimesPerLevel[Application.loadedLevel];
         fillAgainTextMeshPos = fillAgainTextMesh.transform.localPosition;
         yamount = 0;
 		isjoystickup = true;
@@ -28,7 +28,7 @@ public class excavatormovement : MonoBehaviour {
     public int howManyTimesPick;
     int Counter;
     bool isJoyStickPressed;
-    int[] pictimeCal = { 1, 1, 2, 3, 2, 3, 3, 4, 1, 2, 4, 3 };
+    int[] pickTimesPerLevel = { 1, 1, 2, 3, 2, 3, 3, 4, 1, 2, 4, 3 };
 	// Update is called once per frame
 	void Update () {
 		// Each frame adds 0.005 to yamount and turns by that many degrees, so the swing speeds up.
