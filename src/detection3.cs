@@ -37,7 +37,7 @@ public class detection3 : MonoBehaviour {
 				// parked stops the snap from repeating on later frames.
 				parked = true;
 				parking.SetActive (false);
-				StartCoroutine ("finaldeplay", 3f);
+				StartCoroutine ("finalDelay", 3f);
 			}
 	}
 
@@ -45,7 +45,7 @@ public class detection3 : MonoBehaviour {
 	/// WaitForSeconds uses scaled time, so a pause delays the success dialog. After the dialog, the
 	/// game freezes.
 	/// </summary>
-	IEnumerator finaldeplay(float t){
+	IEnumerator finalDelay(float t){
         yield return new WaitForSeconds(t);
         cam.GetComponent<GameDialogs>().Dia_Success();
         controls.SetActive (false);
