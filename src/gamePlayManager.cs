@@ -13,8 +13,8 @@ public class gamePlayManager : MonoBehaviour {
         levelSelected = PlayerPrefs.GetInt("LevelNo");
         if (levelSelected == 4)
         {
-            zebra.transform.position = zebra_loc.transform.position;
-            bear.transform.position = bear_loc.transform.position;
+            zebra.transform.position = zebra_loc.position;
+            bear.transform.position = bear_loc.position;
         }
         if (levelSelected == 2)
         {
