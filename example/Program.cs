@@ -1,4 +1,4 @@
-// The start: builds the level given (1 to 6) and plays it from commands typed one a line:
+// Builds the level given (1 to 6) and plays it from commands typed one a line:
 //   wait SECONDS | click OBJECT | press COMPONENT.METHOD [ARGUMENTS]
 using System;
 using System.Globalization;

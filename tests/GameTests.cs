@@ -1,4 +1,4 @@
-// One test a job, each playing a level through the example's scene as the host does.
+// Each test plays a level through the example's scene as the host does.
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
